@@ -1,0 +1,28 @@
+namespace JALMENIA.Manifest
+{
+	static class MenifestPermissionMethods
+	{
+
+		/// <summary>
+		/// Member names must match Android's exactly: INTERNET gives android.permission.INTERNET.
+		/// </summary>
+		public static string GetFullName(this ManifestPermission permission) {
+			string prefix = "android.permission.";
+			return prefix + permission.ToString ();
+		}
+
+		public static bool IsNormalPermission(this ManifestPermission permission) {
+			switch (permission) {
+			case ManifestPermission.ACCESS_NETWORK_STATE:
+			case ManifestPermission.ACCESS_WIFI_STATE:
+			case ManifestPermission.INTERNET:
+			case ManifestPermission.WAKE_LOCK:
+				return true;
+			}
+
+
+			// Unlisted permissions count as not normal.
+			return false;
+		}
+	}
+}
