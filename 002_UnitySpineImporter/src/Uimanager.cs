@@ -6,7 +6,6 @@ using UnityEngine.UI;
 using GoogleMobileAds.Api;
 using Facebook;
 using Facebook.Unity;
-using Facebook.Unity.Example;
 
 /// <summary>
 /// Screen controller for the HUD, death panel, gift popup and diamond balance. It persists
