@@ -38,6 +38,7 @@ public class Diamond : MonoBehaviour
             if (Vector2.Distance(transform.position, taget.position) < 0.2f)
             {
                 Uimanager.instance.UpdateDiamod(1);
+                PlayerPrefs.Save();
                 gameObject.SetActive(false);
                 SoundManager.Instance.diamod.Play();
                 ismove = false;

@@ -2,6 +2,7 @@
 // Not Unity itself: a plain version written for this project, so that the game's scripts run.
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -27,6 +28,20 @@ namespace UnityEngine
         public static void Destroy(Object obj)
         {
             Engine.Destroy(obj);
+        }
+
+        /// <summary>The components of type T on the active objects, in the order they were made.</summary>
+        public static T[] FindObjectsOfType<T>() where T : Component
+        {
+            List<T> found = new List<T>();
+            foreach (GameObject go in Engine.objects)
+            {
+                if (go.activeInHierarchy)
+                {
+                    found.AddRange(go.components.OfType<T>());
+                }
+            }
+            return found.ToArray();
         }
     }
 
