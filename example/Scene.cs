@@ -38,16 +38,16 @@ public static class Scene
 
     public static void Build()
     {
-        // The ground: a tile 0.15 wide whose top (child 0) is 1.2 above its origin, over a brick
-        // (child 1).
+        // The ground: a tile 0.15 wide whose top (child 0) is 2 above its origin, just below the
+        // pole's anchor, over a brick (child 1); its collider reaches 5 down from the top.
         GameObject tile = Make("Tile", null, 0, 0, false);
         tile.tag = "wall";
         tile.layer = GroundLayer;
         BoxCollider2D ground = tile.AddComponent<BoxCollider2D>();
         ground.size = new Vector2(0.15f, 5);
-        ground.offset = new Vector2(0, -1.3f);
+        ground.offset = new Vector2(0, -0.5f);
         ground.enabled = false;
-        Make("Top", tile.transform, 0, 1.2f);
+        Make("Top", tile.transform, 0, 2);
         Make("Brick", tile.transform);
 
         GameObject pole = Make("Pole", null, 2.588f, 2.125f);
@@ -61,7 +61,7 @@ public static class Scene
         rope.AddComponent<Line>();
 
         GameObject post = Make("Post", null);
-        GameObject gem = Make("Diamond", null, 1.2f, 1.3f, false);
+        GameObject gem = Make("Diamond", null, 0.8f, 2.2f, false);
         gem.AddComponent<CircleCollider2D>().radius = 0.1f;
         gem.GetComponent<CircleCollider2D>().isTrigger = true;
         Diamond diamond = gem.AddComponent<Diamond>();
@@ -72,7 +72,7 @@ public static class Scene
         map.postpostDiamond = gem.transform;
 
         // The player: the runner with its rope, its probes and its characters.
-        GameObject player = Make("Player", null, 0, 1.28f);
+        GameObject player = Make("Player", null, 0, 2.08f);
         player.tag = "Player";
         player.AddComponent<Rigidbody2D>().gravityScale = 0;
         player.AddComponent<HingeJoint2D>().enabled = false;
@@ -115,7 +115,7 @@ public static class Scene
         }
 
         CameraFolow camera = Add<CameraFolow>("Main Camera", null);
-        camera.transform.position = new Vector3(0, 0.5f, -10);
+        camera.transform.position = new Vector3(0, 1.5f, -10);
         Make("R", camera.transform, 2);
         Make("L", camera.transform, -2);
         camera.mest = Add<MeshRenderer>("Sky", camera.transform);

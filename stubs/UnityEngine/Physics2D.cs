@@ -106,7 +106,7 @@ namespace UnityEngine
     public static class Physics2D
     {
         static readonly Vector2 gravity = new Vector2(0, -9.81f);
-        const int passes = 10;
+        const int passes = 40;
         internal static readonly Dictionary<long, Contact> contacts = new Dictionary<long, Contact>();
 
         internal class Contact
@@ -185,6 +185,8 @@ namespace UnityEngine
             }
             for (int pass = 0; pass < passes; pass++)
             {
+                // Alternate sweeps pass corrections both ways along a chain.
+                joints.Reverse();
                 foreach (HingeJoint2D joint in joints)
                 {
                     if (joint.joinedTo != null)
