@@ -140,7 +140,9 @@ public static class Program
         {
             panels.Add("characters: " + string.Join(" ", Find<Transform>(g => g.activeSelf && g.transform.parent == ui.characterOpen).Select(t => t.name)));
         }
+        string look = Find<Animator>(g => g.name == "Body").Select(a => a.transform.parent.name).FirstOrDefault();
         return "  " + string.Join(" | ", texts) + "\n  panels: " + string.Join(", ", panels)
+            + "\n  character " + look + ", sound " + (SoundManager.Instance.toggleSound.isOn ? "on" : "off")
             + "\n  player " + Player.Instance.transform.position + "  next post " + MapManager.instance.postBetween.position
             + (Time.timeScale == 0 ? "  (paused)" : "");
     }

@@ -464,5 +464,6 @@ public class Uimanager : MonoBehaviour {
             PlayerPrefs.Save();
         }
         timeNowData = new DateTime(PlayerPrefs.GetInt("YEAR"), PlayerPrefs.GetInt("MONTH"), PlayerPrefs.GetInt("DAY"), PlayerPrefs.GetInt("HOUSE"), PlayerPrefs.GetInt("MINUE"), PlayerPrefs.GetInt("SECOND"));
+        timeNow = timeNowData - DateTime.Now;
     }
 }
