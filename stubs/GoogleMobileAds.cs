@@ -10,8 +10,6 @@ namespace GoogleMobileAds.Api
 
     public class Reward : EventArgs
     {
-        public string Type = "coins";
-        public double Amount = 20;
     }
 
     public class BannerView

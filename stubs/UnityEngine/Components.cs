@@ -13,12 +13,6 @@ namespace UnityEngine
         /// <summary>A trigger stays set, as no animation state consumes it here.</summary>
         public void SetTrigger(string name) { parameters[name] = true; }
 
-        public int GetInteger(string name)
-        {
-            object value;
-            return parameters.TryGetValue(name, out value) ? (int)value : 0;
-        }
-
         public bool GetBool(string name)
         {
             object value;

@@ -225,7 +225,6 @@ namespace UnityEngine
             angle += zAngle;
         }
 
-        public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public Transform FindChild(string name) { return children.Find(c => c.name == name); }
         public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }

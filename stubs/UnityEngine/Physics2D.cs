@@ -7,11 +7,7 @@ namespace UnityEngine
     public enum RigidbodyConstraints2D
     {
         None = 0,
-        FreezePositionX = 1,
-        FreezePositionY = 2,
-        FreezePosition = 3,
-        FreezeRotation = 4,
-        FreezeAll = 7
+        FreezePosition = 3
     }
 
     public class Rigidbody2D : Component
