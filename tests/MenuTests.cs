@@ -21,6 +21,13 @@ public class MenuTests
         return Enumerable.Range(0, 4).Select(i => Offers.GetChild(i)).Where(t => t.gameObject.activeSelf).Select(t => t.name).ToArray();
     }
 
+    static void AssertTwentyDiamondsRewarded()
+    {
+        Assert.Contains("Diamonds: 20", Program.Screen());
+        Assert.Contains("int DIAMOND=20", Game.Saved);
+        Assert.True(Reward.activeSelf);
+    }
+
     /// <summary>Presses the gift button in pairs until the named offer is the one shown.</summary>
     static void Offer(string name)
     {
@@ -83,10 +90,8 @@ public class MenuTests
         Game.Do("wait 0.1");
         Assert.Equal("Get", Offers.GetChild(0).GetChild(1).GetComponent<Text>().text);
         Game.Do("Uimanager.GetGift");
-        Assert.Contains("Diamonds: 20", Program.Screen());
-        Assert.Contains("int DIAMOND=20", Game.Saved);
+        AssertTwentyDiamondsRewarded();
         Assert.Contains("int YEAR=" + year, Game.Saved);
-        Assert.True(Reward.activeSelf);
 
         Game.Do("Uimanager.GetGift");
         Assert.Equal(20, Uimanager.instance.diamond);
@@ -97,9 +102,7 @@ public class MenuTests
     {
         Game.Start(4);
         Game.Do("Uimanager.ADS");
-        Assert.Contains("Diamonds: 20", Program.Screen());
-        Assert.Contains("int DIAMOND=20", Game.Saved);
-        Assert.True(Reward.activeSelf);
+        AssertTwentyDiamondsRewarded();
         Game.Do("Uimanager.ADS");
         Assert.Equal(20, Uimanager.instance.diamond);
     }
