@@ -37,7 +37,7 @@ public static class Program
             {
                 Run(line);
             }
-            catch (Exception e) when (e is ArgumentException || e is FormatException)
+            catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException)
             {
                 Console.WriteLine("? " + e.Message);
             }
