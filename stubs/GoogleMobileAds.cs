@@ -1,15 +1,33 @@
-// Stand-in for the Google Mobile Ads SDK: no ads are fetched or drawn. Each ad only records
-// that it was loaded and shown, so that the host can tell what the player would see.
+// Stand-in for the Google Mobile Ads SDK: no ads are fetched or drawn. A request is filled at
+// once and each ad only records that it was shown, so that the host can tell what the player
+// would see; showing an ad raises its events as the SDK does.
 using System;
 
 namespace GoogleMobileAds.Api
 {
     public class AdRequest
     {
+        /// <summary>Set only by a test: requests made while it is true stay unfilled.</summary>
+        public static bool unfilled;
+
+        public class Builder
+        {
+            public AdRequest Build() { return new AdRequest(); }
+        }
     }
 
     public class Reward : EventArgs
     {
+    }
+
+    public class AdSize
+    {
+        public static readonly AdSize Banner = new AdSize();
+    }
+
+    public enum AdPosition
+    {
+        Bottom
     }
 
     public class BannerView
@@ -18,20 +36,23 @@ namespace GoogleMobileAds.Api
         public static string shown;
         readonly string adUnitId;
 
-        public BannerView(string adUnitId) { this.adUnitId = adUnitId; }
+        public BannerView(string adUnitId, AdSize adSize, AdPosition position) { this.adUnitId = adUnitId; }
 
         public void LoadAd(AdRequest request) { shown = adUnitId; }
     }
 
+    /// <summary>One full-screen ad: it can be shown once, and closes straight after.</summary>
     public class InterstitialAd
     {
         /// <summary>How often a full-screen ad was shown.</summary>
         public static int timesShown;
         bool loaded;
 
+        public event EventHandler<EventArgs> OnAdClosed;
+
         public InterstitialAd(string adUnitId) { }
 
-        public void LoadAd(AdRequest request) { loaded = true; }
+        public void LoadAd(AdRequest request) { loaded = !AdRequest.unfilled; }
         public bool IsLoaded() { return loaded; }
 
         public void Show()
@@ -40,28 +61,40 @@ namespace GoogleMobileAds.Api
             {
                 timesShown++;
                 loaded = false;
+                if (OnAdClosed != null)
+                {
+                    OnAdClosed(this, EventArgs.Empty);
+                }
             }
         }
     }
 
-    /// <summary>A video counts as loaded once it is requested; showing it rewards the player once.</summary>
+    /// <summary>The one video object of the app; a loaded video, once shown, rewards the player and closes.</summary>
     public class RewardBasedVideoAd
     {
-        string adUnitId;
+        public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
+        bool loaded;
 
         public event EventHandler<Reward> OnAdRewarded;
+        public event EventHandler<EventArgs> OnAdClosed;
 
-        public void LoadAd(AdRequest request, string adUnitId) { this.adUnitId = adUnitId; }
-        public bool IsLoaded() { return adUnitId != null; }
+        RewardBasedVideoAd() { }
+
+        public void LoadAd(AdRequest request, string adUnitId) { loaded = !AdRequest.unfilled; }
+        public bool IsLoaded() { return loaded; }
 
         public void Show()
         {
-            if (IsLoaded())
+            if (loaded)
             {
-                adUnitId = null;
+                loaded = false;
                 if (OnAdRewarded != null)
                 {
                     OnAdRewarded(this, new Reward());
+                }
+                if (OnAdClosed != null)
+                {
+                    OnAdClosed(this, EventArgs.Empty);
                 }
             }
         }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using Facebook.Unity;
+using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -49,7 +50,15 @@ public class MenuTests
         Assert.True(GiftOpen);
         Assert.Single(Shown());
 
-        Game.Do("Uimanager.ADS");
+        AdRequest.unfilled = true;
+        try
+        {
+            Game.Restart(4);
+        }
+        finally
+        {
+            AdRequest.unfilled = false;
+        }
         int skipped = 0;
         for (int i = 0; i < 40; i++)
         {
@@ -98,13 +107,15 @@ public class MenuTests
     }
 
     [Fact]
-    public void AWatchedVideoGivesTwentyDiamondsOnce()
+    public void EachWatchedVideoGivesTwentyDiamondsOnceAndTheNextIsRequested()
     {
         Game.Start(4);
         Game.Do("Uimanager.ADS");
         AssertTwentyDiamondsRewarded();
         Game.Do("Uimanager.ADS");
-        Assert.Equal(20, Uimanager.instance.diamond);
+        Assert.Contains("int DIAMOND=40", Game.Saved);
+        Game.Do("Uimanager.OnReplay", "Uimanager.ADS");
+        Assert.Contains("int DIAMOND=60", Game.Saved);
     }
 
     [Fact]

@@ -87,6 +87,10 @@ public class Uimanager : MonoBehaviour {
             AdmodADS.instance.rewardBasedVideo.OnAdRewarded += HandleRewardBasedVideoRewarded;
         }
     }
+    private void OnDestroy()
+    {
+        AdmodADS.instance.rewardBasedVideo.OnAdRewarded -= HandleRewardBasedVideoRewarded;
+    }
 
     /// <summary>
     /// Invoked by the ad callback. It goes through the static instance rather than this.
