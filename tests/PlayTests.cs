@@ -114,7 +114,7 @@ public class PlayTests
         Assert.True(Dies(cause == "rope" ? 10 : 5));
         Assert.Equal(cause == "rope", Swing.Instance.swing.Count == 50);
         Assert.Equal(cause != "wall", Player.Instance.transform.position.x < -0.5f);
-        Assert.True(SoundManager.Instance.die.timesPlayed > 0);
+        Assert.Equal(1, SoundManager.Instance.die.timesPlayed);
         string screen = Program.Screen();
         Assert.Contains("panels: Menu, PanelPlay", screen);
         Assert.Contains("Score: 0", screen);

@@ -67,8 +67,7 @@ public class Player : MonoBehaviour
                 {
                     OnDie();
                 }
-
-                if (leftWall)
+                else if (leftWall)
                 {
                     OnDie();
                 }
