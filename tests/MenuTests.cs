@@ -80,8 +80,37 @@ public class MenuTests
         Assert.Equal(opens ? "37/100" : "", Offers.GetChild(2).GetChild(1).GetComponent<Text>().text);
     }
 
-    [Fact]
-    public void TheTimedGiftCountsDownThenPaysTwentyAndStartsANewHour()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void TheTimedGiftCountsDownThenPaysTwentyAndStartsANewHour(bool lastHourOfTheDay)
+    {
+        string zone = Environment.GetEnvironmentVariable("TZ");
+        if (lastHourOfTheDay)
+        {
+            // The game's clock is put in a zone where it reads 23:xx; Etc/GMT-N is N hours ahead of UTC.
+            while (DateTime.UtcNow.Minute == 59 && DateTime.UtcNow.Second > 50)
+            {
+                System.Threading.Thread.Sleep(1000);
+            }
+            int ahead = (47 - DateTime.UtcNow.Hour) % 24;
+            ahead = ahead > 14 ? ahead - 24 : ahead;
+            Environment.SetEnvironmentVariable("TZ", "Etc/GMT" + (ahead < 0 ? "+" : "-") + Math.Abs(ahead));
+            TimeZoneInfo.ClearCachedData();
+            Assert.Equal(23, DateTime.Now.Hour);
+        }
+        try
+        {
+            CountDownThenPayTwenty();
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("TZ", zone);
+            TimeZoneInfo.ClearCachedData();
+        }
+    }
+
+    static void CountDownThenPayTwenty()
     {
         Game.Start(4);
         Offer("TimedGift");

@@ -432,14 +432,15 @@ public class Uimanager : MonoBehaviour {
     {
         if (!PlayerPrefs.HasKey("YEAR"))
         {
-            PlayerPrefs.SetInt("YEAR", DateTime.Now.Year);
-            PlayerPrefs.SetInt("MONTH", DateTime.Now.Month);
-            PlayerPrefs.SetInt("DAY", DateTime.Now.Day);
-            // The target is one hour after the stamp, so the stored hour is the current hour plus
-            // 1.
-            PlayerPrefs.SetInt("HOUSE", DateTime.Now.Hour+1);
-            PlayerPrefs.SetInt("MINUE", DateTime.Now.Minute);
-            PlayerPrefs.SetInt("SECOND", DateTime.Now.Second);
+            // The stored fields are those of the target, one hour from now, on the next day after
+            // 23 o'clock.
+            DateTime next = DateTime.Now.AddHours(1);
+            PlayerPrefs.SetInt("YEAR", next.Year);
+            PlayerPrefs.SetInt("MONTH", next.Month);
+            PlayerPrefs.SetInt("DAY", next.Day);
+            PlayerPrefs.SetInt("HOUSE", next.Hour);
+            PlayerPrefs.SetInt("MINUE", next.Minute);
+            PlayerPrefs.SetInt("SECOND", next.Second);
             PlayerPrefs.Save();
         }
         // DateTime rejects an hour of 24 or more. Such values are folded down, so 24 becomes 1.
@@ -451,16 +452,17 @@ public class Uimanager : MonoBehaviour {
         timeNowData = new DateTime(PlayerPrefs.GetInt("YEAR"), PlayerPrefs.GetInt("MONTH"), PlayerPrefs.GetInt("DAY"),PlayerPrefs.GetInt("HOUSE"), PlayerPrefs.GetInt("MINUE"), PlayerPrefs.GetInt("SECOND"));
     }
     /// <summary>
-    /// Stamps a new target one hour from now, using the same hour folding as SetTime.
+    /// Stamps a new target one hour from now, as SetTime does.
     /// </summary>
     private void ResetTime()
     {
-        PlayerPrefs.SetInt("YEAR", DateTime.Now.Year);
-        PlayerPrefs.SetInt("MONTH", DateTime.Now.Month);
-        PlayerPrefs.SetInt("DAY", DateTime.Now.Day);
-        PlayerPrefs.SetInt("HOUSE", DateTime.Now.Hour + 1);
-        PlayerPrefs.SetInt("MINUE", DateTime.Now.Minute);
-        PlayerPrefs.SetInt("SECOND", DateTime.Now.Second);
+        DateTime next = DateTime.Now.AddHours(1);
+        PlayerPrefs.SetInt("YEAR", next.Year);
+        PlayerPrefs.SetInt("MONTH", next.Month);
+        PlayerPrefs.SetInt("DAY", next.Day);
+        PlayerPrefs.SetInt("HOUSE", next.Hour);
+        PlayerPrefs.SetInt("MINUE", next.Minute);
+        PlayerPrefs.SetInt("SECOND", next.Second);
         PlayerPrefs.Save();
         if (PlayerPrefs.GetInt("HOUSE") >= 24)
         {
