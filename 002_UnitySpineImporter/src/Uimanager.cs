@@ -49,6 +49,8 @@ public class Uimanager : MonoBehaviour {
 
     private TimeSpan timeNow;
 
+    private Vector3 scaleDiamond;
+
 
     // Use this for initialization
     void Start() {
@@ -133,7 +135,10 @@ public class Uimanager : MonoBehaviour {
     // xay ra hieu ung khi ngoc tang
     IEnumerator UpDateDiamodScale(GameObject mp) {
 
-        Vector3 Di = mp.transform.localScale;
+        if (scaleDiamond == Vector3.zero) {
+            scaleDiamond = mp.transform.localScale;
+        }
+        Vector3 Di = scaleDiamond;
         for (int i = 0; i < 20; i++) {
             yield return new WaitForSeconds(0.005f);
             if (i < 10) {
@@ -144,8 +149,8 @@ public class Uimanager : MonoBehaviour {
             }
            
         }
-        // Restores the exact starting scale, so float drift or an overlapping pulse cannot leave
-        // the panel resized.
+        // Restores the scale from before the first pulse, so float drift or an overlapping pulse
+        // cannot leave the panel resized.
         mp.transform.localScale = Di;
     }
      public void OnReplay() {
