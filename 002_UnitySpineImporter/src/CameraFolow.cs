@@ -12,7 +12,7 @@ public class CameraFolow : MonoBehaviour
     private float VX;
     private float VY;
     private float timedelay;
-    private float distinct;
+    private float distance;
     private Vector3 post;
     public bool mocameraWhenSwingFinish;
     static CameraFolow instance;
@@ -44,7 +44,7 @@ public class CameraFolow : MonoBehaviour
         L = transform.FindChild("L");
         // Half the gap between the R and L markers, e.g. R at 3 and L at -3 gives 3. Only its sign
         // changes later, depending on which edge the target crossed.
-        distinct = (R.position.x - L.position.x) / 2;
+        distance = (R.position.x - L.position.x) / 2;
         // Player.Instance must already be assigned when this Start runs.
         taget = Player.Instance.transform;
     }
@@ -91,18 +91,18 @@ public class CameraFolow : MonoBehaviour
                     posTexture.x += Time.deltaTime * 0.02f;
                     posTextureCity.x += Time.deltaTime * 0.04f;
                     posFan.Translate(-Time.deltaTime * 0.35f, 0, 0);
-                    distinct = Mathf.Abs(distinct);
+                    distance = Mathf.Abs(distance);
                 }
                 else
                 {
                     posTexture.x +=  -Time.deltaTime * 0.02f;
                     posTextureCity.x +=  -Time.deltaTime * 0.04f;
-                    distinct = -Mathf.Abs(distinct);
+                    distance = -Mathf.Abs(distance);
                     posFan.Translate(Time.deltaTime * 0.35f, 0, 0);
                 }
                 // Re-centres so the target sits one half-width from the camera on the side it
                 // crossed.
-                transform.position = new Vector3(taget.position.x + distinct, transform.position.y, transform.position.z);
+                transform.position = new Vector3(taget.position.x + distance, transform.position.y, transform.position.z);
                 mest.material.mainTextureOffset = posTexture;
                 mestCity.material.mainTextureOffset = posTextureCity;
             }

@@ -5,7 +5,7 @@ public class FoLowPlayer : MonoBehaviour
     private Transform R;
     private Transform L;
     private Transform taget;
-    private float distinct;
+    private float distance;
     static FoLowPlayer instance;
 
     public static FoLowPlayer Instance
@@ -28,7 +28,7 @@ public class FoLowPlayer : MonoBehaviour
     {
         R = transform.FindChild("R");
         L = transform.FindChild("L");
-        distinct = (R.position.x - L.position.x) / 2;
+        distance = (R.position.x - L.position.x) / 2;
         taget = Player.Instance.transform;
     }
 
@@ -39,7 +39,7 @@ public class FoLowPlayer : MonoBehaviour
         {
             // Past L, it places itself a half-width right of the target; past R, a half-width
             // left.
-            transform.position = new Vector3(taget.position.x +( taget.position.x<= L.position.x? Mathf.Abs(distinct): -Mathf.Abs(distinct)), transform.position.y, transform.position.z);
+            transform.position = new Vector3(taget.position.x +( taget.position.x<= L.position.x? Mathf.Abs(distance): -Mathf.Abs(distance)), transform.position.y, transform.position.z);
         }
     }
 }

@@ -28,8 +28,8 @@ public class MapManager : MonoBehaviour {
     private bool moveToPost;
     private Vector3 tagetMove;
     private Vector3 tagetswingSucces;
-    private float distinct;
-    private float distinctx;
+    private float distance;
+    private float distanceX;
 
     public float mapsData;
 
@@ -186,8 +186,8 @@ public class MapManager : MonoBehaviour {
             tagetswingSucces = vectorWall;
             // Keeps the player's height above and x offset from the platform's first tile so the
             // player rides along as it slides back.
-            distinct = Vector2.Distance(Player.Instance.transform.position, new Vector2(Player.Instance.transform.position.x, wallMove[0].position.y));
-            distinctx = Player.Instance.transform.position.x - wallMove[0].position.x;
+            distance = Vector2.Distance(Player.Instance.transform.position, new Vector2(Player.Instance.transform.position.x, wallMove[0].position.y));
+            distanceX = Player.Instance.transform.position.x - wallMove[0].position.x;
             // The player collider becomes a trigger only after 0.6 s, and the slide in Update
             // waits for that flag.
             Invoke("OnSwingFinis", 0.6f);
@@ -276,12 +276,12 @@ public class MapManager : MonoBehaviour {
                 if (i == 0)
                 {
 
-                    Player.Instance.transform.position = Vector3.MoveTowards(Player.Instance.transform.position, new Vector3(tagetswingSucces.x + distinctx, tagetswingSucces.y + distinct, tagetswingSucces.z), 5 * Time.deltaTime);
+                    Player.Instance.transform.position = Vector3.MoveTowards(Player.Instance.transform.position, new Vector3(tagetswingSucces.x + distanceX, tagetswingSucces.y + distance, tagetswingSucces.z), 5 * Time.deltaTime);
                 }
 
                 // Exact Vector3 equality; MoveTowards lands on the target exactly, so the slide
                 // ends when the player reaches it.
-                if (Player.Instance.transform.position == new Vector3(tagetswingSucces.x + distinctx, tagetswingSucces.y + distinct, tagetswingSucces.z))
+                if (Player.Instance.transform.position == new Vector3(tagetswingSucces.x + distanceX, tagetswingSucces.y + distance, tagetswingSucces.z))
                 {
 
                     for (int t = 0; t < wallMove.Count; t++)

@@ -152,9 +152,9 @@ public class Player : MonoBehaviour
     bool IsPerfect(Vector2 player, Vector2 taget)
     {
         bool check = false;
-        float distinct = player.x - taget.x;
-        distinct = Mathf.Abs(distinct);
-        if (distinct < 0.1f)
+        float distance = player.x - taget.x;
+        distance = Mathf.Abs(distance);
+        if (distance < 0.1f)
         {
             check = true;
         }

@@ -35,7 +35,7 @@ public class Swing : MonoBehaviour {
     public GameObject panelHowToPlay;
     Vector2 direction;
     bool howToPlay;
-    float checkdistinct;
+    float checkDistance;
     private void Awake()
     {
         swimg = true;
@@ -65,7 +65,7 @@ public class Swing : MonoBehaviour {
             swingBulling[i].SetActive(false);
         }
 
-        checkdistinct = taget.transform.position.x;
+        checkDistance = taget.transform.position.x;
         postSwingCut = transform.position.x;
         post = taget.transform.position;
         position = player.transform.position.x;
@@ -75,7 +75,7 @@ public class Swing : MonoBehaviour {
 
     private float postSwingCut;
     Vector2 post;
-    float getdistinct;
+    float getDistance;
     private void Update()
     {
         if (Input.GetMouseButtonDown(0) && swimg && Uimanager.instance.isplay && !isRun)
@@ -191,11 +191,11 @@ public class Swing : MonoBehaviour {
 
                     // Adds a segment every 0.19 of walking back, measured from where the last one
                     // was made.
-                    if (checkdistinct - player.transform.position.x >= 0.19f)
+                    if (checkDistance - player.transform.position.x >= 0.19f)
                     {
 
                         CreateRope();
-                        checkdistinct = player.transform.position.x;
+                        checkDistance = player.transform.position.x;
                     }
 
                     // Nothing under the feet means the runner walked off the edge, and that ends
@@ -281,7 +281,7 @@ public class Swing : MonoBehaviour {
         count = 0;
         swimg = true;
         fly = false;
-        checkdistinct = taget.transform.position.x;
+        checkDistance = taget.transform.position.x;
         postSwingCut = transform.position.x;
         post = taget.transform.position;
         position = player.transform.position.x;
