@@ -103,13 +103,13 @@ public class MapManager : MonoBehaviour {
         wallMove.Clear();
 
         // Random extra gap 0 to 1.2 and random drop 0 to -0.8 for the new platform.
-        float xx = UnityEngine.Random.Range(0f, 1.2f);
-        float yy = UnityEngine.Random.Range(0f, -0.8f);
+        float extraGap = UnityEngine.Random.Range(0f, 1.2f);
+        float drop = UnityEngine.Random.Range(0f, -0.8f);
         float x = 0.6f;
 
         for (int i = countGetWall; i < countGetWall + style; i++)
         {
-            title[i].transform.position = new Vector3(vectorWall.x + x + xx, vectorWall.y, title[countGetWall].transform.position.z);
+            title[i].transform.position = new Vector3(vectorWall.x + x + extraGap, vectorWall.y, title[countGetWall].transform.position.z);
             title[i].GetComponent<BoxCollider2D>().size = size;
             title[i].GetComponent<BoxCollider2D>().offset = offset;
             title[i].transform.GetChild(1).transform.localScale = new Vector3(0.6f, 2, 1);
@@ -144,8 +144,8 @@ public class MapManager : MonoBehaviour {
 
             if (i == countGetWall)
             {
-                // Rise target for the platform; the y drop uses the same random yy as the post.
-                tagetMove = new Vector3(vectorWall.x + x + xx, (vectorWall.y - 0.6f + yy), title[countGetWall].transform.position.z);
+                // Rise target for the platform; its y uses the same random drop as the post.
+                tagetMove = new Vector3(vectorWall.x + x + extraGap, (vectorWall.y - 0.6f + drop), title[countGetWall].transform.position.z);
 
             }
 
@@ -156,7 +156,7 @@ public class MapManager : MonoBehaviour {
         // Centres the post over the platform: left tile x plus half of (count - 1) tile widths.
         // For 3 tiles of width w that is x + w.
         postBetween.transform.position = new Vector3(wallMove[0].transform.position.x + size.x * wallMove.Count / 2 - size.x / 2
-            , wallMove[0].transform.GetChild(0).position.y - 0.6f + yy, wallMove[0].position.z - 0.1f);
+            , wallMove[0].transform.GetChild(0).position.y - 0.6f + drop, wallMove[0].position.z - 0.1f);
 
         foreach (var item in wallMove)
         {

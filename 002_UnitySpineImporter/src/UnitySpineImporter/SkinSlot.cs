@@ -16,12 +16,12 @@ namespace UnitySpineImporter{
 		/// </summary>
 		private Dictionary<string,SkinSlotAttachment>_attachments;
 		
-		public SkinSlotAttachment this[string attahcmentName]{
+		public SkinSlotAttachment this[string attachmentName]{
 			get{
 				// A missing attachment name throws KeyNotFoundException. Use containsAttachment to
 				// check first.
 				if(_attachments == null)resetCache();
-				return _attachments[attahcmentName];
+				return _attachments[attachmentName];
 			}
 		}
 
