@@ -2,10 +2,9 @@ internal static class AN_PermissionMethods
 {
     public static string GetFullName(this AN_Permission permission)
     {
-        var s = "android.permission.";
         // Appends the enum member's name: INTERNET gives "android.permission.INTERNET", so names
         // must match Android's.
-        return s + permission;
+        return "android.permission." + permission;
     }
 
     public static bool IsNormalPermission(this AN_Permission permission)

@@ -138,7 +138,6 @@ public class Uimanager : MonoBehaviour {
         if (scaleDiamond == Vector3.zero) {
             scaleDiamond = mp.transform.localScale;
         }
-        Vector3 Di = scaleDiamond;
         for (int i = 0; i < 20; i++) {
             yield return new WaitForSeconds(0.005f);
             if (i < 10) {
@@ -151,7 +150,7 @@ public class Uimanager : MonoBehaviour {
         }
         // Restores the scale from before the first pulse, so float drift or an overlapping pulse
         // cannot leave the panel resized.
-        mp.transform.localScale = Di;
+        mp.transform.localScale = scaleDiamond;
     }
      public void OnReplay() {
         // Reloads the current scene, which resets every non-persisted field.
@@ -314,7 +313,7 @@ public class Uimanager : MonoBehaviour {
             if (PlayerPrefs.GetInt(tr.gameObject.name) == 0)
             {
                 check = true;
-                break; ;
+                break;
             }
         }
         return check;
@@ -375,7 +374,7 @@ public class Uimanager : MonoBehaviour {
                         {
                             child.gameObject.SetActive((child.name == tr.name) ? true : false);
                         }
-                        break; ;
+                        break;
                     }
                 }
 
