@@ -1,14 +1,13 @@
 namespace JALMENIA.Manifest
 {
-	static class MenifestPermissionMethods
+	static class ManifestPermissionMethods
 	{
 
 		/// <summary>
 		/// Member names must match Android's exactly: INTERNET gives android.permission.INTERNET.
 		/// </summary>
 		public static string GetFullName(this ManifestPermission permission) {
-			string prefix = "android.permission.";
-			return prefix + permission.ToString ();
+			return "android.permission." + permission.ToString ();
 		}
 
 		public static bool IsNormalPermission(this ManifestPermission permission) {
