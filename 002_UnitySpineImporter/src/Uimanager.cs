@@ -126,31 +126,31 @@ public class Uimanager : MonoBehaviour {
     {
         // The new balance is taken from the stored value, not from the diamond field, and then
         // copied back into the field.
-        int t = PlayerPrefs.GetInt("DIAMOND") - sc;
-        diamond = t;
-        diamondTxt.text = t.ToString();
-        PlayerPrefs.SetInt("DIAMOND", t);
+        int balance = PlayerPrefs.GetInt("DIAMOND") - sc;
+        diamond = balance;
+        diamondTxt.text = balance.ToString();
+        PlayerPrefs.SetInt("DIAMOND", balance);
         StartCoroutine(UpDateDiamodScale(diamondTxt.transform.parent.gameObject));
     }
     // xay ra hieu ung khi ngoc tang
-    IEnumerator UpDateDiamodScale(GameObject mp) {
+    IEnumerator UpDateDiamodScale(GameObject panel) {
 
         if (scaleDiamond == Vector3.zero) {
-            scaleDiamond = mp.transform.localScale;
+            scaleDiamond = panel.transform.localScale;
         }
         for (int i = 0; i < 20; i++) {
             yield return new WaitForSeconds(0.005f);
             if (i < 10) {
-                mp.transform.localScale += new Vector3(0.05f, 0.05f, 0.05f);
+                panel.transform.localScale += new Vector3(0.05f, 0.05f, 0.05f);
             }
             else {
-                mp.transform.localScale -= new Vector3(0.05f, 0.05f, 0.05f);
+                panel.transform.localScale -= new Vector3(0.05f, 0.05f, 0.05f);
             }
            
         }
         // Restores the scale from before the first pulse, so float drift or an overlapping pulse
         // cannot leave the panel resized.
-        mp.transform.localScale = scaleDiamond;
+        panel.transform.localScale = scaleDiamond;
     }
      public void OnReplay() {
         // Reloads the current scene, which resets every non-persisted field.
